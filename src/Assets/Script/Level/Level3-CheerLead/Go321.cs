@@ -1,0 +1,49 @@
+using System;
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Go321 : MonoBehaviour
+{
+    public event Action OnAnimationEnd;
+    public Sprite[] sprites;
+    public Transform mask;
+    public Image numImage;
+
+    
+    void Start()
+    {
+    }
+
+    public void show321GO()
+    {
+        StartCoroutine(changeSprite());
+    }
+
+    IEnumerator changeSprite()
+    {
+        mask.gameObject.SetActive(true);
+        numImage.color = new Color(1,1,1,1);
+        AudioManager.Instance.PlaySoundEffect("Lv3/ShortCountdown");
+        for (int i= 0; i< sprites.Length; i++)
+        {
+            numImage.sprite = sprites[i];
+            numImage.SetNativeSize();
+            transform.localScale = Vector3.one;
+
+            var seq = DOTween.Sequence();
+            seq.Append(numImage.transform.DOScale(1.4f, 0.3f));
+            seq.Append(numImage.transform.DOScale(1, 0.3f));
+            seq.Play();
+            
+            
+            yield return new WaitForSeconds(0.7f);
+        }
+
+        numImage.sprite = null;
+        numImage.color = new Color(1,1,1,0);
+        mask.gameObject.SetActive(false);
+        OnAnimationEnd?.Invoke();
+    }
+}

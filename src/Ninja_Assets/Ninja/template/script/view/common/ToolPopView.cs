@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ToolPopView : PopView
+{
+
+    public virtual bool isSuccess()
+    {
+        return false;
+    }
+}
