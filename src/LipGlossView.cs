@@ -166,7 +166,7 @@ public class LipGlossView : PopView
 
     void InitToolBar(RectTransform toolsRect, Action<CollisionClickTool> onPastered)
     {
-        CollisionClickTool[] tools = toolsRect.GetComponentsInChildren<CollisionClickTool>();
+        CollisionClickTool[] tools = toolsRect.GetComponentsInChildren<CollisionClickTool>(true);
         if (tools == null)
         {
             return;

@@ -25,6 +25,6 @@ public class BookButtonEvent : MonoBehaviour, IDragHandler, IEndDragHandler, IPo
 		if (_draged) {
 			return;
 		}
-
+		MySceneManager.Instance.replaceSceneNoAds ("MapPage", true, 1f);
 	}
 }

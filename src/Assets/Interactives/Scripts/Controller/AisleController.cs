@@ -262,6 +262,7 @@ public class AisleController : UIController
         view.OnSuccess += () =>
         {
             timeTable.color = Color.white;
+            tool.drag.enabled = false;
             
             tool.finishTool();
         };
@@ -272,6 +273,7 @@ public class AisleController : UIController
         {
             //先显示道具，再放回去避免拖尾脏掉
             tool.gameObject.SetActive(true);
+            tool.drag.enabled = true;
             tool.drag.BackImmediate();
             Destroy(view.gameObject);
         };

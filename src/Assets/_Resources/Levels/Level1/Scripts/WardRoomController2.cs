@@ -299,7 +299,7 @@ public class WardRoomController : UIController
 
 
         npc.SetMometer(0);
-        toolsPlate.HideTools(0);
+        this.toolsPlate.HideTools(0);
 
         string toolContainerPath = "SecondTool/MemoterTools";
         Transform toolsPlate = secondTools.loadSecondTools(toolContainerPath);

@@ -27,7 +27,7 @@ public class SecondTools : MonoBehaviour
         AudioManager.Instance.PlaySoundEffect(SoundConfig.Sound_RopeSwing, 1, 0.5f);
     }
 
-    public void hideTools(float delay)
+    public void hideTools(float delay = 0)
     {
         transform.DOLocalMoveX(-200, 1).SetDelay(delay).OnComplete(() =>
         {

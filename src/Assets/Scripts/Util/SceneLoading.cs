@@ -1,0 +1,4 @@
+public static class SceneLoading
+{
+	public static string preSceneName;
+}

@@ -1,0 +1,10 @@
+// Stand-in for UnityEngine.RenderTexture (Unity engine): a render target texture of a given size; depth buffers do not exist here.
+namespace UnityEngine
+{
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth) : base(width, height)
+        {
+        }
+    }
+}
