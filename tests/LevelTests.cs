@@ -190,3 +190,25 @@ wait 55";
         Assert.Equal(5, GameData.Instance.ToCompleteId);
     }
 }
+
+public class CheerLeadTests : GameTest
+{
+    [Fact]
+    public void FallShortOffersTheReplayThenHundredFeetWins()
+    {
+        Start("Level3");
+        Play("wait 12\nclick TapBegin\nwait 4.8\npause\nwait 2\nresume\nclick TapBegin_Pause\nwait 23");
+        Assert.Equal("Level3", ActiveScene);
+        Assert.NotNull(Find("btn_replay"));
+        Assert.InRange(GameData.Instance.MaxScore, 1, 99);
+        Play("click btn_replay\nwait 1.5\nclick TapBegin\nwait 3.8");
+        for (int i = 0; i < 45 && Find("JumpBall(Clone)") != null; i++)
+        {
+            Play("hold JumpBall(Clone) 0.2\nwait 0.1");
+        }
+        Play("wait 50");
+        Assert.Equal("MapPage", ActiveScene);
+        Assert.True(GameData.Instance.MaxScore >= 100);
+        Assert.Equal(1, GameData.Instance.LevelCompleteTimes);
+    }
+}

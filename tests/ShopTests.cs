@@ -24,3 +24,28 @@ public class ShopTests : GameTest
         Assert.True(PluginManager.Instance.IsAdRemovedByIAP);
     }
 }
+
+public class MiniShopTests : GameTest
+{
+    const string OpenLockedStyle = "wait 13\ndrag Thermometer Armpit\nwait 2.5\nclick Style3\nwait 1\nclick btn_unlock\nwait 3";
+
+    [Fact]
+    public void LockedToolOpensTheMiniShopAndUnpaidKeepsItLocked()
+    {
+        Start("Level1");
+        Play(OpenLockedStyle);
+        Assert.NotNull(Find("MiniShop(Clone)"));
+        Assert.True(UnlockManager.instance.Islocked(UnlockManager.UnLockTime.UnLockOnce, "thermometer_3", MiniShopController.ShopType.Tools));
+        Assert.NotNull(Find("Style3/Lock(Clone)"));
+    }
+
+    [Fact]
+    public void PaidMiniShopUnlocksTheTools()
+    {
+        PluginManager.Instance.StoreAnswersPaid = true;
+        Start("Level1");
+        Play(OpenLockedStyle);
+        Assert.True(UnlockManager.instance.isToolsUnlocked);
+        Assert.False(UnlockManager.instance.isFullUnlocked);
+    }
+}

@@ -18,10 +18,9 @@ public static class Level3Scene
         var ball = Kit.Sprite(name, null, 0, 0, "Lv3/" + name).gameObject;
         var zone = ball.AddComponent<BoxCollider2D>();
         zone.isTrigger = true;
-        zone.size = new Vector2(1.6f, 1.6f);
+        zone.size = new Vector2(2.4f, 2.4f);
         var jumpBall = ball.AddComponent<T>();
         jumpBall.jumpForce = jumpForce;
-        jumpBall.lifeTime = 3;
         return ball;
     }
 
@@ -50,7 +49,7 @@ public static class Level3Scene
         ui.highJumper = jumper.AddComponent<HighJumper>();
         ui.highJumper.jumperAnimation = jumper.AddComponent<SkeletonAnimation>();
         jumper.AddComponent<Rigidbody2D>();
-        jumper.AddComponent<BoxCollider2D>().size = new Vector2(1.2f, 2f);
+        jumper.AddComponent<BoxCollider2D>().size = new Vector2(2.4f, 2.4f);
         ui.highJumper.jumperCamera = Kit.Make("JumperCamera", jumper.transform).AddComponent<Camera>();
         ui.highJumper.jumperCamera.depth = -2;
         ui.highJumper.backGroundManager = backGround;

@@ -148,6 +148,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             PlayerPrefs.ResetCache();
+            Random.InitState(5);
             OpenedUrls.Clear();
         }
 

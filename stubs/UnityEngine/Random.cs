@@ -1,9 +1,14 @@
-// Stand-in for UnityEngine.Random (Unity engine): random numbers in ranges, int max exclusive, float max inclusive.
+// Stand-in for UnityEngine.Random (Unity engine): random numbers in ranges, int max exclusive, float max inclusive; the host's reset seeds it, so a session repeats.
 namespace UnityEngine
 {
     public static class Random
     {
-        static readonly System.Random s_Random = new System.Random();
+        static System.Random s_Random = new System.Random();
+
+        internal static void InitState(int seed)
+        {
+            s_Random = new System.Random(seed);
+        }
 
         public static float Range(float min, float max)
         {
