@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class LevelTests : GameTest
@@ -193,6 +196,30 @@ wait 55";
 
 public class CheerLeadTests : GameTest
 {
+    [Fact]
+    public void RowsGetSmallerAsTheJumperRises()
+    {
+        Start("Level3");
+        Play("wait 12\nclick TapBegin");
+        var balls = Find("BallManager").transform;
+        var seen = new HashSet<Transform>();
+        var rows = new List<int>();
+        for (int frame = 0; frame < 30 * 25; frame++)
+        {
+            EngineHost.Frame();
+            int added = Enumerable.Range(0, balls.childCount).Count(i => seen.Add(balls.GetChild(i)));
+            if (added > 0)
+            {
+                rows.Add(added);
+            }
+        }
+        Assert.Equal("Target: 100 Feet", Find("txt_target").GetComponent<Text>().text);
+        Assert.Equal(3, rows.First());
+        Assert.Contains(2, rows);
+        Assert.Equal(1, rows.Last());
+        Assert.Equal(rows.OrderByDescending(r => r), rows);
+    }
+
     [Fact]
     public void FallShortOffersTheReplayThenHundredFeetWins()
     {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Input (Unity engine): mouse and keys as the host sets them; press and release edges last until the end of the next frame.
+// Stand-in for UnityEngine.Input (Unity engine): mouse and keys as the host sets them; the release edge lasts until the end of the next frame.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +8,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         static Vector3 s_mousePosition;
         static bool s_button;
-        static bool s_buttonDown;
         static bool s_buttonUp;
 
         public static Vector3 mousePosition
@@ -19,11 +18,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button)
         {
             return button == 0 && s_button;
-        }
-
-        public static bool GetMouseButtonDown(int button)
-        {
-            return button == 0 && s_buttonDown;
         }
 
         public static bool GetMouseButtonUp(int button)
@@ -39,8 +33,6 @@ namespace UnityEngine
         internal static void Set(Vector3 position, bool button)
         {
             s_mousePosition = position;
-            if (button && !s_button)
-                s_buttonDown = true;
             if (!button && s_button)
                 s_buttonUp = true;
             s_button = button;
@@ -53,7 +45,6 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            s_buttonDown = false;
             s_buttonUp = false;
             s_keysDown.Clear();
         }
