@@ -19,7 +19,20 @@ public class PopUpManager
 		}
 	}
 
-	public void addView(Transform view)
+	public GameObject createView(string path, Transform parent)
+	{
+		GameObject go = UnityEngine.Object.Instantiate (Resources.Load<GameObject> (path));
+		if (parent == null)
+		{
+			GameObject topCanvas = GameObject.Find ("TopCanvas");
+			if (topCanvas != null) parent = topCanvas.transform;
+		}
+		if (parent != null) go.transform.SetParent (parent, false);
+		addView (go.transform);
+		return go;
+	}
+
+	private void addView(Transform view)
 	{
 		if (m_views.Contains (view))
 			return;

@@ -14,12 +14,7 @@ public class ConfirmPopUpController : PopView
 
     public static ConfirmPopUpController CreateAlert()
     {
-        GameObject go = Instantiate(Resources.Load<GameObject>("PopView/ConfirmPopUp"));
-        GameObject topCanvas = GameObject.Find("TopCanvas");
-        if (topCanvas != null)
-        {
-            go.transform.SetParent(topCanvas.transform, false);
-        }
+        GameObject go = PopUpManager.Instance.createView("PopView/ConfirmPopUp", null);
         return go.GetComponent<ConfirmPopUpController>();
     }
 
@@ -34,7 +29,6 @@ public class ConfirmPopUpController : PopView
             PopUpManager.Instance.removeView(transform);
             Destroy(gameObject);
         };
-        PopUpManager.Instance.addView(transform);
         show(content.position);
     }
 

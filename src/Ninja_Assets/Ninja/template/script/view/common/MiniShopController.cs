@@ -13,7 +13,7 @@ public class MiniShopController : ShopController
 
     public static void ShowMiniShop(ShopType type)
     {
-        GameObject go = createView("PopView/MiniShop", null);
+        GameObject go = PopUpManager.Instance.createView("PopView/MiniShop", null);
         go.GetComponent<MiniShopController>().shopType = type;
     }
 

@@ -18,19 +18,7 @@ public class RateUS : PopView
 
     public static void ShowRateUS(Transform parent, RateUSType type, Action onClose)
     {
-        GameObject go = Instantiate(Resources.Load<GameObject>("PopView/RateUS"));
-        if (parent == null)
-        {
-            GameObject topCanvas = GameObject.Find("TopCanvas");
-            if (topCanvas != null)
-            {
-                parent = topCanvas.transform;
-            }
-        }
-        if (parent != null)
-        {
-            go.transform.SetParent(parent, false);
-        }
+        GameObject go = PopUpManager.Instance.createView("PopView/RateUS", parent);
         RateUS rateUS = go.GetComponent<RateUS>();
         rateUS.init(onClose);
     }
@@ -48,7 +36,6 @@ public class RateUS : PopView
                 onClose();
             }
         };
-        PopUpManager.Instance.addView(transform);
         show(content.position);
     }
 

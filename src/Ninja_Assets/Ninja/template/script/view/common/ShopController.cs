@@ -14,26 +14,7 @@ public class ShopController : PurchaseController
 
     public static void ShowShop(Transform parent)
     {
-        createView("PopView/Shop", parent);
-    }
-
-    protected static GameObject createView(string path, Transform parent)
-    {
-        GameObject go = Instantiate(Resources.Load<GameObject>(path));
-        if (parent == null)
-        {
-            GameObject topCanvas = GameObject.Find("TopCanvas");
-            if (topCanvas != null)
-            {
-                parent = topCanvas.transform;
-            }
-        }
-        if (parent != null)
-        {
-            go.transform.SetParent(parent, false);
-        }
-        PopUpManager.Instance.addView(go.transform);
-        return go;
+        PopUpManager.Instance.createView("PopView/Shop", parent);
     }
 
     protected override void Init()
