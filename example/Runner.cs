@@ -185,7 +185,8 @@ public class Runner
         {
             Tree(root.transform, 0, text);
         }
-        text.AppendLine("Sounds: " + string.Join(", ", AudioManager.Instance.getPlayingNames()));
+        var sounds = AudioManager.Instance.GetComponents<AudioSource>().Where(s => s.isPlaying).Select(s => s.clip.name);
+        text.AppendLine("Sounds: " + string.Join(", ", sounds));
         return text.ToString();
     }
 

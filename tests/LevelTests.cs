@@ -38,10 +38,7 @@ wait 17
 drag Tissue Eyes
 wait 1
 drag Tissue Eyes
-wait 1
-drag Phone Hand
-wait 1
-click btn_answer";
+wait 60";
 
     const string Level2 = @"wait 14
 drag Uniform BodyZone
@@ -115,8 +112,6 @@ wait 3
 drag BagTool BagZone
 wait 1
 drag Book BagZone
-wait 3
-click Avatar
 wait 90";
 
     const string Level5Photo = @"click PhotoStack
@@ -142,20 +137,15 @@ wait 7
 drag Bar1 Mold
 wait 10
 drag ChocolateBar Mouth
-wait 3
-click Phone
-wait 1
-click msg_close
-wait 1.5
-click VoiceBox
-wait 55";
+wait 60";
 
     [Fact]
     public void WardLevelFromTheMapToItsEnd()
     {
         Start("MapPage");
         Play(Level1);
-        Play("wait 60");
+        Assert.Equal("Level1", ActiveScene);
+        Play("drag Phone Hand\nwait 1\nclick btn_answer\nwait 60");
         Assert.Equal("MapPage", ActiveScene);
         Assert.Equal(2, GameData.Instance.MaxAvailableId);
         Assert.Equal(1, GameData.Instance.LevelCompleteTimes);
@@ -171,10 +161,20 @@ wait 55";
     }
 
     [Fact]
+    public void BowTieClosedEarlyCanBeUsedAgain()
+    {
+        Start("Level2");
+        Play(Level2.Replace("drag BowTieTool NeckZone", "drag BowTieTool NeckZone\nwait 4\nclick btn_tie_close\nwait 2\ndrag BowTieTool NeckZone"));
+        Assert.Equal("MapPage", ActiveScene);
+    }
+
+    [Fact]
     public void AisleLevelToItsEnd()
     {
         Start("Level4");
         Play(Level4);
+        Assert.Equal("Level4", ActiveScene);
+        Play("click Avatar\nwait 90");
         Assert.Equal("MapPage", ActiveScene);
         Assert.Equal(1, GameData.Instance.LevelCompleteTimes);
     }
@@ -189,6 +189,8 @@ wait 55";
             Play(Level5Photo);
         }
         Play(Level5End);
+        Assert.Equal("Level5", ActiveScene);
+        Play("click Phone\nwait 1\nclick msg_close\nwait 1.5\nclick VoiceBox\nwait 55");
         Assert.Equal("NextApp", ActiveScene);
         Assert.Equal(5, GameData.Instance.ToCompleteId);
     }

@@ -29,7 +29,6 @@ namespace UnityEngine
                     s_StreamingAssetsPath = Path.Combine(FindCheckout(), "src", "Assets", "StreamingAssets");
                 return s_StreamingAssetsPath;
             }
-            set { s_StreamingAssetsPath = value; }
         }
 
         static string FindCheckout()

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.BoxCollider2D (Unity engine): an axis-aligned box of a size and offset, scaled by its transform.
+// Stand-in for UnityEngine.BoxCollider2D (Unity engine): an axis-aligned box of a size around its transform's position, scaled by its transform.
 using System;
 
 namespace UnityEngine
@@ -7,16 +7,12 @@ namespace UnityEngine
     {
         public Vector2 size { get; set; } = Vector2.one;
 
-        public Vector2 offset { get; set; }
-
         public override Bounds bounds
         {
             get
             {
                 Vector3 scale = transform.lossyScale;
-                Vector3 position = transform.position;
-                var center = new Vector3(position.x + offset.x * scale.x, position.y + offset.y * scale.y, position.z);
-                return new Bounds(center, new Vector3(Math.Abs(size.x * scale.x), Math.Abs(size.y * scale.y), 0f));
+                return new Bounds(transform.position, new Vector3(Math.Abs(size.x * scale.x), Math.Abs(size.y * scale.y), 0f));
             }
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Sprite (Unity engine): a texture region with pivot and pixels per unit.
+// Stand-in for UnityEngine.Sprite (Unity engine): a sprite made from a texture, which it keeps.
 namespace UnityEngine
 {
     public class Sprite : Object

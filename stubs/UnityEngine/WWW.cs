@@ -34,12 +34,6 @@ namespace UnityEngine
 
         static Texture2D DecodeSize(byte[] bytes)
         {
-            byte[] signature = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
-            bool png = bytes.Length >= 24 && bytes[12] == 'I' && bytes[13] == 'H' && bytes[14] == 'D' && bytes[15] == 'R';
-            for (int i = 0; png && i < signature.Length; i++)
-                png = bytes[i] == signature[i];
-            if (!png)
-                return new Texture2D(8, 8);
             return new Texture2D(ReadBigEndian(bytes, 16), ReadBigEndian(bytes, 20));
         }
 

@@ -264,6 +264,7 @@ public class BedRoomController_Lv5 : UIController {
 
         };
         view.OnCloseEnd += ()=>{
+            tool.drag.enabled = true;
             GameObject.Destroy(view.gameObject);
 
         };

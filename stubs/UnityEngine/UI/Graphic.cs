@@ -12,9 +12,5 @@ namespace UnityEngine.UI
         {
             get { return transform as RectTransform ?? gameObject.AddComponent<RectTransform>(); }
         }
-
-        public virtual void SetNativeSize()
-        {
-        }
     }
 }

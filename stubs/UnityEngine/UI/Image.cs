@@ -5,7 +5,7 @@ namespace UnityEngine.UI
     {
         public Sprite sprite { get; set; }
 
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             if (sprite != null && sprite.texture != null)
                 rectTransform.sizeDelta = new Vector2(sprite.texture.width, sprite.texture.height);

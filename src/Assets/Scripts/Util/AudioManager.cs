@@ -184,21 +184,4 @@ public class AudioManager : MonoBehaviour
 		if (stopBgMusic && m_bgMusicSource != null)
 			m_bgMusicSource.Stop ();
 	}
-
-	public List<string> getPlayingNames()
-	{
-		List<string> names = new List<string> ();
-		if (m_bgMusicSource != null && m_bgMusicSource.isPlaying)
-			names.Add (m_bgMusicSource.clip.name);
-
-		foreach (AudioSource source in m_effectSources)
-		{
-			if (source.isPlaying) names.Add (source.clip.name);
-		}
-		foreach (AudioSource source in m_musicSources.Values)
-		{
-			if (source.isPlaying) names.Add (source.clip.name);
-		}
-		return names;
-	}
 }

@@ -404,6 +404,7 @@ public class BedRoomController : UIController
 			    npc.ShowBowTie ();
 			    bowtieTool.finishTool ();
 			    tool.gameObject.SetActive (true);
+			    tool.drag.enabled = false;
 			    tool.drag.BackImmediate ();
 		    };
 
@@ -416,6 +417,7 @@ public class BedRoomController : UIController
 
 		view.OnCloseEnd += () =>
 		    {
+			    tool.drag.enabled = true;
 			    Destroy (view.gameObject);
 		    };
 

@@ -700,6 +700,7 @@ public class WardRoomController : UIController
 
         view.OnCloseEnd += delegate ()
         {
+            tool.drag.enabled = true;
             Destroy(view.gameObject);
         };
 
@@ -707,6 +708,7 @@ public class WardRoomController : UIController
 
         view.OnAnswer += delegate ()
         {
+            tool.drag.enabled = false;
             tool.finishTool();
         };
 

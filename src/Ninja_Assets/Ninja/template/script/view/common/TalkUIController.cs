@@ -19,7 +19,6 @@ public class TalkUIController : MonoBehaviour
 
     public float tweenTime = 0.3f;
 
-    private string m_sound;
     private bool m_isHiding;
 
     public static TalkUIController Create()
@@ -33,28 +32,22 @@ public class TalkUIController : MonoBehaviour
     {
         leftTalk.gameObject.SetActive(false);
         rightTalk.gameObject.SetActive(false);
-
-        //点击对话框重播语音
-        EventTriggerListener.Get(leftTalk.gameObject).OnDown += onClickTalk;
-        EventTriggerListener.Get(rightTalk.gameObject).OnDown += onClickTalk;
     }
 
     public void ShowLeft(string text, string sound, Sprite avatar, Sprite talkName)
     {
         rightTalk.gameObject.SetActive(false);
-        show(leftTalk, leftText, leftAvatar, leftName, text, sound, avatar, talkName);
+        show(leftTalk, leftText, leftAvatar, leftName, text, avatar, talkName);
     }
 
     public void ShowRight(string text, string sound, Sprite avatar, Sprite talkName)
     {
         leftTalk.gameObject.SetActive(false);
-        show(rightTalk, rightText, rightAvatar, rightName, text, sound, avatar, talkName);
+        show(rightTalk, rightText, rightAvatar, rightName, text, avatar, talkName);
     }
 
-    void show(Transform talk, Text textLabel, Image avatarImage, Image nameImage, string text, string sound, Sprite avatar, Sprite talkName)
+    void show(Transform talk, Text textLabel, Image avatarImage, Image nameImage, string text, Sprite avatar, Sprite talkName)
     {
-        m_sound = sound;
-
         textLabel.text = text;
 
         avatarImage.gameObject.SetActive(avatar != null);
@@ -67,15 +60,6 @@ public class TalkUIController : MonoBehaviour
         talk.DOKill();
         talk.localScale = Vector3.zero;
         talk.DOScale(Vector3.one, tweenTime).SetEase(Ease.OutBack);
-    }
-
-    void onClickTalk(GameObject go, UnityEngine.EventSystems.PointerEventData eventData)
-    {
-        if (m_isHiding || string.IsNullOrEmpty(m_sound))
-        {
-            return;
-        }
-        AudioManager.Instance.PlaySoundEffect(m_sound);
     }
 
     public void Hide()
