@@ -13,7 +13,7 @@ public static class Program
             {
                 runner.Execute(line);
             }
-            catch (ArgumentException e)
+            catch (Exception e) when (e is ArgumentException || e is IndexOutOfRangeException || e is FormatException)
             {
                 Console.WriteLine(e.Message);
             }

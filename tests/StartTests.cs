@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,6 +13,18 @@ public class StartTests : GameTest
         Play("wait 11");
         Assert.Equal(new[] { "LanchPage", "HomePage" }, scenes);
         Assert.NotNull(Find("btn_play"));
+    }
+
+    [Fact]
+    public void StartCarriesOnAfterAMistypedCommand()
+    {
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetIn(new StringReader("wait\nwait soon\nwait 3\nshow"));
+        Console.SetOut(output);
+        Program.Main(new[] { "MapPage" });
+        Console.SetOut(console);
+        Assert.Contains("Active scene: MapPage", output.ToString());
     }
 
     [Fact]

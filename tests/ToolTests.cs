@@ -6,7 +6,9 @@ public class ToolTests : GameTest
 {
     static int Painted(RenderTexturePainter painter)
     {
-        var texture = painter.renderTexture;
+        var texture = new Texture2D(painter.renderTexture.width, painter.renderTexture.height);
+        RenderTexture.active = painter.renderTexture;
+        texture.ReadPixels(new Rect(0, 0, texture.width, texture.height), 0, 0);
         return Enumerable.Range(0, texture.width * texture.height).Count(i => texture.GetPixel(i % texture.width, i / texture.width).a > 0);
     }
 
@@ -20,6 +22,16 @@ public class ToolTests : GameTest
         Play("drag Thermometer Arm\nwait 1");
         Assert.Equal(home, thermometer.transform.position);
         Assert.False(Find("Level").GetComponent<UIController>().isToolFinished("thermometer"));
+    }
+
+    [Fact]
+    public void ToolFinishesInALevelWithoutButtonList()
+    {
+        Start("Level2");
+        var level = Find("Level").GetComponent<UIController>();
+        level.publicBtnListController = null;
+        Play("wait 14\ndrag Uniform BodyZone\nwait 5");
+        Assert.True(level.isToolFinished("uniform"));
     }
 
     [Fact]

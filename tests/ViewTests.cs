@@ -16,12 +16,37 @@ public class ViewTests : GameTest
         collect.NextStep();
         Assert.True(collect.IsOver());
         Assert.Equal(new[] { false, false, true }, collect.steps.Select(s => s.activeSelf));
+        collect.NextStep();
+        collect.NextStep();
+        collect.PrevStep();
+        Assert.Equal(collect.steps[1], collect.active);
+        collect.PrevStep();
+        collect.PrevStep();
+        collect.PrevStep();
+        collect.NextStep();
+        Assert.Equal(collect.steps[1], collect.active);
+        collect.NextStep();
         collect.isRecycle = true;
         collect.NextStep();
         Assert.Equal(collect.steps[0], collect.active);
         collect.PrevStep();
         Assert.Equal(collect.steps[2], collect.active);
         Assert.Equal(new[] { false, false, true }, collect.steps.Select(s => s.activeSelf));
+    }
+
+    [Fact]
+    public void PopViewClosedEarlyShowsAgainInItsPlace()
+    {
+        var popup = new GameObject("popup").AddComponent<PopView>();
+        popup.show(new Vector3(4, 2, 0));
+        EngineHost.Run(0.1f);
+        popup.hide();
+        EngineHost.Run(1);
+        Assert.False(popup.gameObject.activeSelf);
+        popup.show(new Vector3(4, 2, 0));
+        EngineHost.Run(1);
+        Assert.Equal(Vector3.zero, popup.transform.position);
+        Assert.Equal(Vector3.one, popup.transform.localScale);
     }
 
     [Fact]

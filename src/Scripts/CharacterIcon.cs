@@ -59,7 +59,7 @@ public class CharacterIcon : MonoBehaviour {
 		}
 		if (nextIndex != m_currentIndex) {
 			Vector3 delta = m_keyPoints [nextIndex] - this.transform.position;
-			float dis = delta.x * delta.x + delta.y * delta.y;
+			float dis = Mathf.Sqrt (delta.x * delta.x + delta.y * delta.y);
 			float period = dis * 0.2f;
 			this.transform.DOMove (m_keyPoints [nextIndex], (float)period).SetEase (Ease.Linear).OnComplete(() =>{
 				m_currentIndex = nextIndex;

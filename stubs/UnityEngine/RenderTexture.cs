@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.RenderTexture (Unity engine): a render target texture of a given size; depth buffers do not exist here.
+// Stand-in for UnityEngine.RenderTexture (Unity engine): a render target texture of a given size, filled by Graphics.Blit and read back through the active one; depth buffers do not exist here.
 namespace UnityEngine
 {
     public class RenderTexture : Texture
@@ -6,5 +6,7 @@ namespace UnityEngine
         public RenderTexture(int width, int height, int depth) : base(width, height)
         {
         }
+
+        public static RenderTexture active { get; set; }
     }
 }

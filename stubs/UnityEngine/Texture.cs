@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Texture (Unity engine): size, wrap mode and a pixel buffer, no GPU behind it.
+// Stand-in for UnityEngine.Texture (Unity engine): size, wrap mode and a pixel buffer that Texture2D and Graphics.Blit reach, no GPU behind it.
 using System;
 
 namespace UnityEngine
@@ -20,17 +20,17 @@ namespace UnityEngine
         public int height { get { return m_Height; } }
         public TextureWrapMode wrapMode { get; set; }
 
-        public Color GetPixel(int x, int y)
+        internal Color ReadPixel(int x, int y)
         {
             return m_Pixels[Index(x, y)];
         }
 
-        public void SetPixel(int x, int y, Color color)
+        internal void WritePixel(int x, int y, Color color)
         {
             m_Pixels[Index(x, y)] = color;
         }
 
-        public void SetPixels(Color[] colors)
+        internal void WritePixels(Color[] colors)
         {
             Array.Copy(colors, m_Pixels, m_Pixels.Length);
         }

@@ -109,7 +109,7 @@ public class BedRoomController_Lv5 : UIController {
         publicBtnListController.UpdateCheckList(toolName, true);
 
         if (toolsFinishedCount == toolsTotalCount) {
-            StartCoroutine(PlayStoryAni());
+            storyCoroutine = StartCoroutine(PlayStoryAni());
         }
     }
 

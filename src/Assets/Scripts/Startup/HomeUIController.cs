@@ -124,7 +124,7 @@ public class HomeUIController : MonoBehaviour
 
     void OnClickButton(GameObject go, PointerEventData eventData)
     {
-        if (!enabled)
+        if (!m_clickEnable)
         {
             return;
         }

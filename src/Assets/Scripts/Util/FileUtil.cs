@@ -4,6 +4,6 @@ public static class FileUtil
 {
 	public static string streamingAssetPath
 	{
-		get { return "file://" + Application.streamingAssetsPath + "/"; }
+		get { return (Application.platform == RuntimePlatform.Android ? "" : "file://") + Application.streamingAssetsPath + "/"; }
 	}
 }

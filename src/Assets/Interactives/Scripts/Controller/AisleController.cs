@@ -151,7 +151,7 @@ public class AisleController : UIController
             publicBtnListController.UpdateCheckList(name, true);
             if (toolsFinishedCount == toolsTotalCount)
             {
-                StartCoroutine(PlayStoryAni());
+                storyCoroutine = StartCoroutine(PlayStoryAni());
             }
         }
     }

@@ -16,12 +16,13 @@ public class RenderTexturePainter : MonoBehaviour
     public int renderTextureWidth = 256;
     public int renderTextureHeight = 256;
     public Vector2 canvasSize = Vector2.one;
-    public Texture sourceTexture;
+    public Texture2D sourceTexture;
     public Material canvasMat;
     public RenderTexture renderTexture;
 
     private const float COLORFUL_STEP = 0.005f;
 
+    private Texture2D m_canvas;
     private bool m_hasLastPoint;
     private Vector2 m_lastPoint;
     private float m_hue;
@@ -39,6 +40,7 @@ public class RenderTexturePainter : MonoBehaviour
     public void Init()
     {
         renderTexture = new RenderTexture(renderTextureWidth, renderTextureHeight, 0);
+        m_canvas = new Texture2D(renderTextureWidth, renderTextureHeight);
 
         if (canvasMat == null)
         {
@@ -77,7 +79,9 @@ public class RenderTexturePainter : MonoBehaviour
                     : Color.clear;
             }
         }
-        renderTexture.SetPixels(pixels);
+        m_canvas.SetPixels(pixels);
+        m_canvas.Apply();
+        Graphics.Blit(m_canvas, renderTexture);
 
         m_hasLastPoint = false;
     }
@@ -106,6 +110,8 @@ public class RenderTexturePainter : MonoBehaviour
         }
 
         DrawSegment(m_lastPoint, point);
+        m_canvas.Apply();
+        Graphics.Blit(m_canvas, renderTexture);
         m_lastPoint = point;
     }
 
@@ -145,7 +151,7 @@ public class RenderTexturePainter : MonoBehaviour
                 float dy = y - centerY;
                 if (dx * dx + dy * dy <= brushSize * brushSize)
                 {
-                    renderTexture.SetPixel(x, y, color);
+                    m_canvas.SetPixel(x, y, color);
                 }
             }
         }

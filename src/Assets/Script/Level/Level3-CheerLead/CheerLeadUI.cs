@@ -254,7 +254,7 @@ public class CheerLeadUI : UIController
 
         string anim = m_flySuccess ? "1" : "2";
         resultAni.state.SetAnimation(0, anim, false);
-        resultAni.timeScale = 1f;
+        resultAni.timeScale = 0f;
 
         if (m_flySuccess)
         {

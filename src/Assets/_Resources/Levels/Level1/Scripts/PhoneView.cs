@@ -30,6 +30,7 @@ public class PhoneView : PopView
 
             EventTriggerListener.Get(btnHangUp).OnDown += delegate (GameObject go, UnityEngine.EventSystems.PointerEventData eventData)
             {
+                seq.Kill();
                 hide();
             };
 

@@ -8,6 +8,7 @@ public class PopView : BaseLoad
     public PreLoadResourcesManager preload;
     public Transform content;
     private bool m_isShow;
+    private Vector3? m_endPosition;
 
 
     public float tweenTime = 0.5f;
@@ -43,10 +44,17 @@ public class PopView : BaseLoad
             return;
         }
         m_isShow = true;
+
+        if (content == null)
+        {
+            content = transform;
+        }
+
         var z = content.position.z;
         Vector3 startPosition = startPos;
         startPosition.z = z;
-        var endPosition = content.position;
+        var endPosition = m_endPosition ?? content.position;
+        m_endPosition = endPosition;
         content.position = startPosition;
         content.localScale = showStartScale;
         gameObject.SetActive(true);
@@ -63,11 +71,6 @@ public class PopView : BaseLoad
     }
 
     void onShow(Vector3 startPos,Vector3 endPosition) {
-
-        if (content == null)
-        {
-            content = transform;
-        }
 
         if (OnShow != null)
         {

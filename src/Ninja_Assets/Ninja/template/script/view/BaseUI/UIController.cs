@@ -209,7 +209,10 @@ public class UIController : MonoBehaviour
 
         toolsFinishedDic[toolName] = true;
         toolsFinishedCount++;
-        publicBtnListController.UpdateCheckList(toolName, true);
+        if (publicBtnListController != null)
+        {
+            publicBtnListController.UpdateCheckList(toolName, true);
+        }
 
         if (toolsFinishedCount == toolsTotalCount)
         {
@@ -414,7 +417,10 @@ public class UIController : MonoBehaviour
         foreach (string toolName in new List<string>(toolsFinishedDic.Keys))
         {
             toolsFinishedDic[toolName] = false;
-            publicBtnListController.UpdateCheckList(toolName, false);
+            if (publicBtnListController != null)
+            {
+                publicBtnListController.UpdateCheckList(toolName, false);
+            }
         }
     }
 

@@ -50,6 +50,7 @@ public class StepCollect : MonoBehaviour {
         else {
             if (m_stepIndex >= steps.Length)
             {
+                m_stepIndex = steps.Length - 1;
                 return;
             }
         }
@@ -79,6 +80,7 @@ public class StepCollect : MonoBehaviour {
         {
             if (m_stepIndex < 0)
             {
+                m_stepIndex = 0;
                 return;
             }
         }
