@@ -51,7 +51,7 @@ public class WardRoomController : UIController
 
     private Coroutine storyCoroutine;
 
-    private int tip = 0;
+    private int pumpCount = 0;
 
     private bool boneConnected = false;
 
@@ -182,20 +182,20 @@ public class WardRoomController : UIController
 
     protected override void onToolDone(BaseTool tool)
     { 
-        bool flag = false;
+        bool contains = false;
         foreach(BaseTool[] item in toolsList)
         {
             for(int i = 0; i < item.Length; ++i)
             {
                 if(tool == item[i])
                 {
-                    flag = true;
+                    contains = true;
                     break;
                 }
             }
         }
 
-        if(!flag)
+        if(!contains)
         {
             return;
         }
@@ -302,20 +302,20 @@ public class WardRoomController : UIController
         this.toolsPlate.HideTools(0);
 
         string toolContainerPath = "SecondTool/MemoterTools";
-        Transform toolsPlate = secondTools.loadSecondTools(toolContainerPath);
+        Transform secondToolsPlate = secondTools.loadSecondTools(toolContainerPath);
 
-        var imageLoader = toolsPlate.GetComponent<ToolsImageLoader>();
-        imageLoader.OnSelectItem += OnSelectFlowerPaster;
+        var imageLoader = secondToolsPlate.GetComponent<ToolsImageLoader>();
+        imageLoader.OnSelectItem += OnSelectMometerStyle;
 
-        CollisionClickTool[] flowers = toolsPlate.GetComponentsInChildren<CollisionClickTool>();
-        for (int j = 0; j < flowers.Length; j++)
+        CollisionClickTool[] styles = secondToolsPlate.GetComponentsInChildren<CollisionClickTool>();
+        for (int j = 0; j < styles.Length; j++)
         {
 
 
-            CollisionClickTool flower = flowers[j];
-            flower.toolIndex = j;
-            flower.OnPastered += ChangeFlower;
-            flower.lockTool(MiniShopController.ShopType.Tools, new Vector2(10, -30));
+            CollisionClickTool style = styles[j];
+            style.toolIndex = j;
+            style.OnPastered += ChangeMometerStyle;
+            style.lockTool(MiniShopController.ShopType.Tools, new Vector2(10, -30));
 
 
         }
@@ -324,7 +324,7 @@ public class WardRoomController : UIController
         secondTools.popTools();
     }
     //更换温度计样式
-    void ChangeFlower(CollisionClickTool tool)
+    void ChangeMometerStyle(CollisionClickTool tool)
     {
         var imageLoader = secondTools.GetComponentInChildren<ToolsImageLoader>();
         if (null != imageLoader)
@@ -343,14 +343,14 @@ public class WardRoomController : UIController
                     "UI/lovely",
                     "UI/stunning",
                 };
-            string guid = audios[Random.Range(0, audios.Length)];
-            AudioManager.Instance.PlaySoundEffect(guid);
+            string sound = audios[Random.Range(0, audios.Length)];
+            AudioManager.Instance.PlaySoundEffect(sound);
         }
 
         m_SoundTrigger++;
     }
     //选择温度计样式
-    void OnSelectFlowerPaster()
+    void OnSelectMometerStyle()
     {
 
         toolsPlate.PopTools(.5f);
@@ -376,7 +376,7 @@ public class WardRoomController : UIController
         hematomanometerBtn.enabled = true;
         hematomanometerBtn.OnPastered += OnHematomanometerBtnClick;
 
-        tip = 0;
+        pumpCount = 0;
 
         AudioManager.Instance.PlaySoundEffect("UI/Click");
 
@@ -406,7 +406,7 @@ public class WardRoomController : UIController
 
         AudioManager.Instance.PlaySoundEffect("Lv1/inflate_air_pump_6");
 
-        switch (tip)
+        switch (pumpCount)
         {
             case 0:
                 hematomanometer.state.SetAnimation(0, "animation1", false);
@@ -439,7 +439,7 @@ public class WardRoomController : UIController
 
         }
 
-        tip++;
+        pumpCount++;
     }
 
     IEnumerator HematomanometerBtnControll(CollisionClickTool tool)
