@@ -266,16 +266,16 @@ public class LipGlossView : PopView
         var group = mouthContainer.Find("Diamonds");
         if (group.childCount < 10)
         {
-            var tex = tool.tool_default_Image;
+            var img = tool.tool_default_Image;
 
-            GameObject go = new GameObject(tex.sprite.name);
+            GameObject go = new GameObject(img.sprite.name);
             go.transform.parent = group;
             go.transform.localPosition = new Vector3(0, 0.6f, -0.01f * group.childCount);
             go.transform.localScale = Vector3.one;
-            var sprite = go.AddComponent<SpriteRenderer>();
-            sprite.sprite = tex.sprite;
-            sprite.sortingLayerName = "UI";
-            sprite.sortingOrder = 3;
+            var sprRender = go.AddComponent<SpriteRenderer>();
+            sprRender.sprite = img.sprite;
+            sprRender.sortingLayerName = "UI";
+            sprRender.sortingOrder = 3;
             var collider = go.AddComponent<BoxCollider2D>();
             collider.isTrigger = true;
             var drager = go.AddComponent<SpriteDrag>();

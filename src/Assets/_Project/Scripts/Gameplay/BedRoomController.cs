@@ -88,7 +88,7 @@ public class BedRoomController : UIController
 			    UnlockTieTool ();
 		    };
 
-		blusherTool.OnEnterZone += OnBlusherSuccess;
+		blusherTool.OnEnterZone += OnBlusherEnterZone;
 		blusherTool.OnFinished += (BaseTool obj) =>
 		    {
 			    showToolParticles (npc.blusherContainer.transform.position);
@@ -246,25 +246,25 @@ public class BedRoomController : UIController
 		seq.OnComplete (() =>
 		    {
 			    toolsPlate.HideTools ();
-			    tool.drag.OnTweenOverAction += ShowLipGlossBar;
+			    tool.drag.OnTweenOverAction += ShowLipGlossSecondBar;
 			    tool.drag.BackPosition ();
 		    }).Play ();
 	}
 
-	private void ShowLipGlossBar (UGUIDrag drag)
+	private void ShowLipGlossSecondBar (UGUIDrag drag)
 	{
-		drag.OnTweenOverAction -= ShowLipGlossBar;
+		drag.OnTweenOverAction -= ShowLipGlossSecondBar;
 		toolsPlate.HideTools ();
-		ShowLipShadowBar ();
+		ShowLipGlossBar ();
 	}
 
-	private void ShowLipShadowBar ()
+	private void ShowLipGlossBar ()
 	{
 		var pasterPath = "SecondTool/LipGlossTools";
-		var ses = secondTools.loadSecondTools (pasterPath);
-		var tools_imgLoader = ses.GetComponent<ToolsImageLoader> ();
+		var secondToolsPlate = secondTools.loadSecondTools (pasterPath);
+		var tools_imgLoader = secondToolsPlate.GetComponent<ToolsImageLoader> ();
 		tools_imgLoader.OnSelectItem += OnSelectLipGlossPaster;
-		var ccts = ses.GetComponentsInChildren<CollisionClickTool> ();
+		var ccts = secondToolsPlate.GetComponentsInChildren<CollisionClickTool> ();
 		for (int i = 0; i < ccts.Length; i++) {
 			var cct = ccts [i];
 			cct.toolIndex = i;
@@ -307,7 +307,7 @@ public class BedRoomController : UIController
 	#endregion
 	//腮红
 	#region blusher_tool
-	private void OnBlusherSuccess (CollisionEnterTool tool, Collider2D col)
+	private void OnBlusherEnterZone (CollisionEnterTool tool, Collider2D col)
 	{
 		Indicators.Instance.removeIndicators ();
 		tool.drag.enabled = false;
@@ -333,10 +333,10 @@ public class BedRoomController : UIController
 	private void ShowBlusherBar ()
 	{
 		var pasterPath = "SecondTool/BlusherTools";
-		var ses = secondTools.loadSecondTools (pasterPath);
-		var tools_imgLoader = ses.GetComponent<ToolsImageLoader> ();
+		var secondToolsPlate = secondTools.loadSecondTools (pasterPath);
+		var tools_imgLoader = secondToolsPlate.GetComponent<ToolsImageLoader> ();
 		tools_imgLoader.OnSelectItem += OnSelectBlusherPaster;
-		var ccts = ses.GetComponentsInChildren<CollisionClickTool> ();
+		var ccts = secondToolsPlate.GetComponentsInChildren<CollisionClickTool> ();
 		for (int i = 0; i < ccts.Length; i++) {
 			var cct = ccts [i];
 			cct.toolIndex = i;

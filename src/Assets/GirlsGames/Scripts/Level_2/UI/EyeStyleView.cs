@@ -32,7 +32,7 @@ public class EyeStyleView : PopView
     public SpriteRenderer sticker;
     public Image eyeLash;
 
-    private Color32[] m_listickColors = new Color32[]
+    private Color32[] m_eyeShadowColors = new Color32[]
     {
         new Color32(255,48,47,255),
         new Color32(225,149,17,255),
@@ -94,7 +94,7 @@ public class EyeStyleView : PopView
             lashIncons.gameObject.SetActive(true);
             stickerIcons.gameObject.SetActive(true);
             diamondIcons.gameObject.SetActive(true);
-            InitToolBar(colorIcons, ChangeLipstickColor);
+            InitToolBar(colorIcons, ChangeEyeShadowColor);
             InitToolBar(lashIncons, ChangeLash);
             InitToolBar(stickerIcons, AddSticker);
             InitToolBar(diamondIcons, Adddiamond);
@@ -241,7 +241,7 @@ public class EyeStyleView : PopView
         }
     }
 
-    void ChangeLipstickColor(CollisionClickTool tool)
+    void ChangeEyeShadowColor(CollisionClickTool tool)
     {
         if (tool.toolIndex == -1)
         {
@@ -250,7 +250,7 @@ public class EyeStyleView : PopView
         else
         {
             eyeShadowPaint.paintType = RenderTexturePainter.PaintType.DrawLine;
-            eyeShadowPaint.penColor = m_listickColors[tool.toolIndex];
+            eyeShadowPaint.penColor = m_eyeShadowColors[tool.toolIndex];
         }
         PlayClickSound();
     }
