@@ -173,28 +173,28 @@ public class MapUIController : UIController {
 		m_characterAction = CharacterAction.GoLevel;
 		m_slectLevelInfo = levelInfo;
 		OnCharacterMoveEnd();
-		string controlls = null;
+		string levelSound = null;
 		switch (levelInfo.levelId) {
 		case 1:
-			controlls = "LvMap/1btn";
+			levelSound = "LvMap/1btn";
 			break;
 		case 2:
-			controlls = "LvMap/2btn";
+			levelSound = "LvMap/2btn";
 			break;
 		case 3:
-			controlls = "LvMap/3btn";
+			levelSound = "LvMap/3btn";
 			break;
 		case 4:
-			controlls = "LvMap/4btn";
+			levelSound = "LvMap/4btn";
 			break;
 		case 5:
-			controlls = "LvMap/5btn";
+			levelSound = "LvMap/5btn";
 			break;
 		default:
 			break;
 		}
-		if(controlls != null) {
-			AudioManager.Instance.PlaySoundEffect (controlls);
+		if(levelSound != null) {
+			AudioManager.Instance.PlaySoundEffect (levelSound);
 		}
 		foreach(LevelInfo levelInfo1 in m_levelInfos){
 			EventTriggerListener listener = EventTriggerListener.Get(levelInfo1.gameObject);

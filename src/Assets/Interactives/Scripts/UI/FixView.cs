@@ -43,7 +43,7 @@ public class FixView : PopView
             pieces[i].enabled = false;
             pieces[i].gameObject.SetActive(false);
 
-            pieces[i].OnFixed += OnItemHover;
+            pieces[i].OnFixed += OnPieceFixed;
             pieceShadows[i].color = Color.white;
         }
     }
@@ -78,7 +78,7 @@ public class FixView : PopView
         }
     }
 
-    void OnItemHover(CollisionTriggerTool tool)
+    void OnPieceFixed(CollisionTriggerTool tool)
     {
         AddProgress(tool.collidersContainer.transform.position);
         tool.SetDragEnable(false);

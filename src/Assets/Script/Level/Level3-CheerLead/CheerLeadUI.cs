@@ -402,11 +402,11 @@ public class CheerLeadUI : UIController
 
     private void createBall()
     {
-        var ball_Interval  = 0.6f;
-        float interval = (highJumper.MaxX - highJumper.MinX - ball_Interval * 2) / m_ballCreateCount;
+        var edgeMargin  = 0.6f;
+        float interval = (highJumper.MaxX - highJumper.MinX - edgeMargin * 2) / m_ballCreateCount;
         for (int i = 0; i < m_ballCreateCount; i++)
         {
-            float x = highJumper.MinX + interval * i + UnityEngine.Random.Range(0, interval) + ball_Interval;
+            float x = highJumper.MinX + interval * i + UnityEngine.Random.Range(0, interval) + edgeMargin;
             float y = highJumper.jumperCamera.transform.position.y + 5.12f + UnityEngine.Random.Range(0f, 2f);
             ballManager.createBall(x, y);
         }

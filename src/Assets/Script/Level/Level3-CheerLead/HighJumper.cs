@@ -168,13 +168,13 @@ public class HighJumper : MonoBehaviour
 
     public void moveToPositionX(float x)
     {
-        var xx = x;
-        xx = xx > m_MaxX ? m_MaxX : xx;
-        xx = xx < m_MinX ? m_MinX : xx;
+        var targetX = x;
+        targetX = targetX > m_MaxX ? m_MaxX : targetX;
+        targetX = targetX < m_MinX ? m_MinX : targetX;
 
     
         transform.DOKill();
-        transform.DOMoveX(xx, 1);
+        transform.DOMoveX(targetX, 1);
     }
 
     public void startJump(Vector3 startPos)
