@@ -17,7 +17,7 @@ public class BallManager : MonoBehaviour {
             prefab = starPrefab;
         }
 
-        Transform ball = GameObject.Instantiate(prefab) as Transform;
+        Transform ball = GameObject.Instantiate(prefab);
         ball.SetParent(transform);
         ball.position = new Vector3(ballX, ballY, ball.position.z);
 

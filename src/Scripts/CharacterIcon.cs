@@ -61,7 +61,7 @@ public class CharacterIcon : MonoBehaviour {
 			Vector3 delta = m_keyPoints [nextIndex] - this.transform.position;
 			float dis = Mathf.Sqrt (delta.x * delta.x + delta.y * delta.y);
 			float period = dis * 0.2f;
-			this.transform.DOMove (m_keyPoints [nextIndex], (float)period).SetEase (Ease.Linear).OnComplete(() =>{
+			this.transform.DOMove (m_keyPoints [nextIndex], period).SetEase (Ease.Linear).OnComplete(() =>{
 				m_currentIndex = nextIndex;
 				doMove (index);
 			});

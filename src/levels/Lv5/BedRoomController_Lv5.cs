@@ -281,8 +281,7 @@ public class BedRoomController_Lv5 : UIController {
         AudioManager.Instance.PlaySoundEffect("Lv5/BITE");
         npc.SetTrigger("Eat");
         if (peautParticle != null) {
-            var peat = peautParticle.GetComponentsInChildren<ParticleSystem>();
-            foreach (var item in peat) {
+            foreach (var item in peautParticle.GetComponentsInChildren<ParticleSystem>()) {
                 item.Play();
             }
         }

@@ -146,9 +146,8 @@ public class UIEffect : Effect
         showStart();
         if (showMoveBackEffect)
         {
-            var tp = m_targetPos;
             var gap = m_targetPos - m_appearPos;
-            tp = m_targetPos + new Vector3(gap.x * 0.1f, gap.y*0.1f);
+            var tp = m_targetPos + new Vector3(gap.x * 0.1f, gap.y*0.1f);
             Sequence sequence = DOTween.Sequence();
             sequence.Append(effectTarget.DOMove(m_targetPos, tweenTime).SetEase(easeShow));
             sequence.Append(effectTarget.DOMove(tp, 0.2f));

@@ -50,9 +50,8 @@ public class PopView : BaseLoad
             content = transform;
         }
 
-        var z = content.position.z;
         Vector3 startPosition = startPos;
-        startPosition.z = z;
+        startPosition.z = content.position.z;
         var endPosition = m_endPosition ?? content.position;
         m_endPosition = endPosition;
         content.position = startPosition;

@@ -48,7 +48,7 @@ public class SecondTools : MonoBehaviour
     public Transform loadSecondTools(string url)
     {
         Transform toolPrefab = Resources.Load<Transform>(url);
-        Transform tool = (Transform)Instantiate(toolPrefab);
+        Transform tool = Instantiate(toolPrefab);
         tool.SetParent(this.transform, false);
         return tool;
     }
